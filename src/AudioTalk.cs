@@ -242,7 +242,7 @@ public class AudioTalk : MonoBehaviour {
 		// Sound off always drops the line. With enabledTime true, a line is also dropped if
 		// another line started less than 5000 ms ago, so a line at 3.2 s after the last one is
 		// skipped and one at 5.1 s plays. With enabledTime false, this gap check is skipped.
-		if (!Game.SoundEnabled || ((System.DateTime.Now - DtLetsTimePlayAnything).TotalMilliseconds < 5000 && enabledTime)) { yield break; }
+		if (!Game.AudioEnabled || ((System.DateTime.Now - DtLetsTimePlayAnything).TotalMilliseconds < 5000 && enabledTime)) { yield break; }
 		playing = true;
 		// Stamping the start time here means the 5 s gap counts from the moment a line actually
 		// plays, not from when it was requested.

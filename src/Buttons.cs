@@ -54,6 +54,7 @@ public class Buttons : MonoBehaviour {
 					if (button != null) {
 						switch (button.ButtonType) {
 							case EButton.PLAY:
+								Application.LoadLevel("Game");
 								break;
 							case EButton.RESTART: {
 								Application.LoadLevelAsync("Game");

@@ -1,0 +1,5 @@
+/// <summary>
+/// The type of a Base object.
+/// </summary>
+public enum EObjType {
+}
