@@ -11,8 +11,8 @@ using UnityEngine;
 public static class Player {
 
 	public const float Dt = 0.02f;
-	public static SpriteRenderer pause, resume, captain, monkey;
-	public static GUIText gui;
+	static SpriteRenderer pause, resume, captain, monkey;
+	static GUIText gui;
 	public static AudioSource audio;
 	public static Camera cam;
 
