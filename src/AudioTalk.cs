@@ -48,6 +48,8 @@ public class AudioTalk : MonoBehaviour {
 	private const string sMonkeyOK = "Uuu aa!";
 	private const string sMonkeyLittleAngry = "Uu! Aa!";
 	private bool playing;
+	private int line;
+	private GameObject speaker;
 	public GUIText gui;
 
 	/// <summary>
@@ -231,8 +233,9 @@ public class AudioTalk : MonoBehaviour {
 	
 	/// <summary>
 	/// Shows the caption and the speaker's talking sprite for the length of the clip, then hides
-	/// both. Only one line plays at a time: while a line is playing, the callers skip their own
-	/// lines.
+	/// both. While a line is playing, the callers skip their own lines. A forced line can start
+	/// while another plays: then only the end of the last line started hides the caption and clears
+	/// playing, and the earlier line hides its sprite only if the last line has another speaker.
 	/// </summary>
 	public IEnumerator Playing(AudioSource audio, AudioClip clip, GUIText gui, GameObject obj, bool enabledTime) {
 		// The caption and animator are set before this wait, and the playing check happens after
@@ -244,6 +247,8 @@ public class AudioTalk : MonoBehaviour {
 		// skipped and one at 5.1 s plays. With enabledTime false, this gap check is skipped.
 		if (!Game.AudioEnabled || ((System.DateTime.Now - DtLetsTimePlayAnything).TotalMilliseconds < 5000 && enabledTime)) { yield break; }
 		playing = true;
+		int mine = ++line;
+		speaker = obj;
 		// Stamping the start time here means the 5 s gap counts from the moment a line actually
 		// plays, not from when it was requested.
 		DtLetsTimePlayAnything = System.DateTime.Now;
@@ -251,9 +256,15 @@ public class AudioTalk : MonoBehaviour {
 		gui.enabled = true;
 		obj.GetComponent<Renderer>().enabled = true;
 		yield return new WaitForSeconds(clip.length);
-		gui.enabled = false;
-		obj.GetComponent<Renderer>().enabled = false;
-		playing = false;
+		if (mine == line) {
+			gui.enabled = false;
+		}
+		if (mine == line || obj != speaker) {
+			obj.GetComponent<Renderer>().enabled = false;
+		}
+		if (mine == line) {
+			playing = false;
+		}
 	}
 
 	public IEnumerator CoroutineMonkeyVisible() {

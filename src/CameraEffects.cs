@@ -9,7 +9,7 @@ public class CameraEffects : MonoBehaviour {
 	float intensity;
 	Vector3 originPosition;
 	Quaternion originRotation;
-	Quaternion defaultQuaternion = new Quaternion();
+	Quaternion defaultQuaternion = Quaternion.identity;
 	Vector3 aux = Vector3.zero;
 	
 	void Awake() {

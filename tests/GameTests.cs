@@ -112,6 +112,7 @@ public class GameTests {
 		Assert.NotEqual("(0.00, 0.00, -10.00)", Player.cam.transform.position.ToString());
 		Frames(0.4f);
 		Assert.Equal("(0.00, 0.00, -10.00)", Player.cam.transform.position.ToString());
+		Assert.Equal(Quaternion.identity, Player.cam.transform.rotation);
 	}
 
 	[Fact]

@@ -61,7 +61,7 @@ namespace UnityEngine {
 
 	public class Transform : Component {
 		public Vector3 position;
-		public Quaternion rotation;
+		public Quaternion rotation = Quaternion.identity;
 	}
 
 	public class Renderer : Component {
@@ -171,6 +171,10 @@ namespace UnityEngine {
 			this.y = y;
 			this.z = z;
 			this.w = w;
+		}
+
+		public static Quaternion identity {
+			get { return new Quaternion(0, 0, 0, 1); }
 		}
 	}
 }
