@@ -256,13 +256,11 @@ public class AudioTalk : MonoBehaviour {
 		gui.enabled = true;
 		obj.GetComponent<Renderer>().enabled = true;
 		yield return new WaitForSeconds(clip.length);
-		if (mine == line) {
-			gui.enabled = false;
-		}
 		if (mine == line || obj != speaker) {
 			obj.GetComponent<Renderer>().enabled = false;
 		}
 		if (mine == line) {
+			gui.enabled = false;
 			playing = false;
 		}
 	}
