@@ -56,7 +56,7 @@ public class AudioTalk : MonoBehaviour {
 	/// Start time of the last line played. It is shared by all instances and is the reference for
 	/// the 5 s gap between lines.
 	/// </summary>
-	public static System.DateTime DtLetsTimePlayAnything;
+	public static System.DateTime LastLineTime;
 
 	/// <summary>
 	/// Sets the static instance used by the other scripts. talkCaptain must have an Animator.
@@ -245,13 +245,13 @@ public class AudioTalk : MonoBehaviour {
 		// Sound off always drops the line. With enabledTime true, a line is also dropped if
 		// another line started less than 5000 ms ago, so a line at 3.2 s after the last one is
 		// skipped and one at 5.1 s plays. With enabledTime false, this gap check is skipped.
-		if (!Game.AudioEnabled || ((System.DateTime.Now - DtLetsTimePlayAnything).TotalMilliseconds < 5000 && enabledTime)) { yield break; }
+		if (!Game.AudioEnabled || ((System.DateTime.Now - LastLineTime).TotalMilliseconds < 5000 && enabledTime)) { yield break; }
 		playing = true;
 		int mine = ++line;
 		speaker = obj;
 		// Stamping the start time here means the 5 s gap counts from the moment a line actually
 		// plays, not from when it was requested.
-		DtLetsTimePlayAnything = System.DateTime.Now;
+		LastLineTime = System.DateTime.Now;
 		audio.PlayOneShot(clip);
 		gui.enabled = true;
 		obj.GetComponent<Renderer>().enabled = true;

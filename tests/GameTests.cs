@@ -12,7 +12,7 @@ public class GameTests {
 	/// </summary>
 	public GameTests() {
 		Game.GameOver = false;
-		AudioTalk.DtLetsTimePlayAnything = DateTime.MinValue;
+		AudioTalk.LastLineTime = DateTime.MinValue;
 		Player.Start();
 	}
 
@@ -123,12 +123,12 @@ public class GameTests {
 		Assert.Contains("caption=\"Boom!\" shown captain=shown AnimStatus=0 monkey=hidden played=Captain_Boom", Player.State());
 		Frames(0.2f);
 		Assert.Contains("caption=\"Boom!\" hidden captain=hidden", Player.State());
-		AudioTalk.DtLetsTimePlayAnything = DateTime.MinValue;
+		AudioTalk.LastLineTime = DateTime.MinValue;
 		AudioTalk.Current.Yeehaa();
 		Frames(0.1f);
 		Assert.Contains("AnimStatus=1 monkey=hidden played=Captain_Yeehaa", Player.State());
 		Frames(1.5f);
-		AudioTalk.DtLetsTimePlayAnything = DateTime.MinValue;
+		AudioTalk.LastLineTime = DateTime.MinValue;
 		AudioTalk.Current.MonkeyHuhuhaha();
 		Frames(0.1f);
 		Assert.Contains("caption=\"Huhuhaha!\" shown captain=hidden AnimStatus=1 monkey=shown played=Monkey_Huhuhaha", Player.State());
@@ -139,25 +139,25 @@ public class GameTests {
 		Key(KeyCode.Return);
 		AudioTalk.Current.Boom();
 		Frames(0.1f);
-		AudioTalk.DtLetsTimePlayAnything = DateTime.MinValue;
+		AudioTalk.LastLineTime = DateTime.MinValue;
 		AudioTalk.Current.EatThat();
 		Frames(1.5f);
 		Assert.Equal(1, Played());
-		AudioTalk.DtLetsTimePlayAnything = DateTime.Now.AddSeconds(-3.2);
+		AudioTalk.LastLineTime = DateTime.Now.AddSeconds(-3.2);
 		AudioTalk.Current.EatThat();
 		Frames(0.1f);
 		Assert.Equal(1, Played());
-		AudioTalk.DtLetsTimePlayAnything = DateTime.Now.AddSeconds(-5.1);
+		AudioTalk.LastLineTime = DateTime.Now.AddSeconds(-5.1);
 		AudioTalk.Current.EatThat();
 		Frames(1.6f);
 		Assert.Equal(2, Played());
-		AudioTalk.DtLetsTimePlayAnything = DateTime.MinValue;
+		AudioTalk.LastLineTime = DateTime.MinValue;
 		Game.AudioEnabled = false;
 		AudioTalk.Current.EatThat();
 		Frames(0.1f);
 		Assert.Equal(2, Played());
 		Game.AudioEnabled = true;
-		AudioTalk.DtLetsTimePlayAnything = DateTime.Now;
+		AudioTalk.LastLineTime = DateTime.Now;
 		AudioTalk.Current.HelloMonkey(false);
 		Frames(0.1f);
 		Assert.Equal(3, Played());
