@@ -5,7 +5,7 @@ public class CameraEffects : MonoBehaviour {
 	
 	public static CameraEffects Current;
 	
-	float balance;
+	float decay;
 	float intensity;
 	Vector3 originPosition;
 	Quaternion originRotation;
@@ -24,7 +24,7 @@ public class CameraEffects : MonoBehaviour {
 		originPosition = transform.position;
 		originRotation = transform.rotation;
 		this.intensity = intensity;
-		balance = 0.005f;
+		decay = 0.005f;
 		StartCoroutine(CamShake());
 	}
 	/// <summary>
@@ -41,7 +41,7 @@ public class CameraEffects : MonoBehaviour {
 			                                    originRotation.y + Random.Range(-intensity,intensity) * .2f,
 			                                    originRotation.z,
 			                                    originRotation.w);
-			intensity -= balance;
+			intensity -= decay;
 			yield return new WaitForFixedUpdate();
 		}
 		// Resets to the origin, not to the saved position, so the camera is expected to rest at
