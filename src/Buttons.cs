@@ -48,7 +48,7 @@ public class Buttons : MonoBehaviour {
 			// When the game isn't over, only clicks in the right quarter of the screen are tested
 			// against the buttons. For an 800 px wide screen, that means x above 600.
 			if (Game.GameOver || Input.mousePosition.x > (Screen.width/4 * 3)) {
-				RaycastHit2D hit = Physics2D.Raycast((Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.zero);
+				RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.zero);
 				if (hit.collider != null) {
 					BaseButton button = hit.collider.GetComponent<BaseButton>();
 					if (button != null) {
